@@ -32,13 +32,14 @@ namespace Daltatra.Caravan.DataAccess.Sql.Logging
         {
             // Mappings go into this connection's mapping schema before any table is queried, so
             // the table properties below see the configured names and columns.
-            var fluentMappingBuilder = MappingSchema.GetFluentMappingBuilder();
+            var fluentMappingBuilder = new FluentMappingBuilder();
 
             // All three entity types are mapped here because this connection exposes tables for
             // each of them, including the security applications table.
             SqlSecAppTypeConfiguration.EntityMapper.Map(fluentMappingBuilder);
             SqlLogSettingTypeConfiguration.EntityMapper.Map(fluentMappingBuilder);
             SqlLogEntryTypeConfiguration.EntityMapper.Map(fluentMappingBuilder);
+            AddMappingSchema(fluentMappingBuilder.Build().MappingSchema);
         }
 
         #endregion Instance Constructors
@@ -48,17 +49,17 @@ namespace Daltatra.Caravan.DataAccess.Sql.Logging
         /// <summary>
         ///   "SEC_APPS" table.
         /// </summary>
-        public ITable<SqlSecApp> SecApps => GetTable<SqlSecApp>();
+        public ITable<SqlSecApp> SecApps => this.GetTable<SqlSecApp>();
 
         /// <summary>
         ///   "CARAVAN_LOG_SETTINGS" table.
         /// </summary>
-        public ITable<SqlLogSetting> LogSettings => GetTable<SqlLogSetting>();
+        public ITable<SqlLogSetting> LogSettings => this.GetTable<SqlLogSetting>();
 
         /// <summary>
         ///   "CARAVAN_LOG_ENTRIES" table.
         /// </summary>
-        public ITable<SqlLogEntry> LogEntries => GetTable<SqlLogEntry>();
+        public ITable<SqlLogEntry> LogEntries => this.GetTable<SqlLogEntry>();
 
         #endregion Instance Properties
 
@@ -72,19 +73,19 @@ namespace Daltatra.Caravan.DataAccess.Sql.Logging
             switch (dataSourceKind)
             {
                 case CaravanDataSourceKind.MySql:
-                    return new MySqlDataProvider();
+                    return MySqlTools.GetDataProvider(MySqlVersion.MySql57);
                 case CaravanDataSourceKind.Oracle:
                     // The provider name selects the managed Oracle client rather than the
                     // unmanaged one.
-                    return new OracleDataProvider("Oracle.ManagedDataAccess");
+                    return OracleTools.GetDataProvider(OracleVersion.v11, OracleProvider.Managed);
                 case CaravanDataSourceKind.PostgreSql:
-                    return new PostgreSQLDataProvider();
+                    return PostgreSQLTools.GetDataProvider(PostgreSQLVersion.v92);
                 case CaravanDataSourceKind.SqlServer:
                     // The SQL generated for SQL Server targets the 2012 dialect regardless of the
                     // actual server version.
-                    return new SqlServerDataProvider(string.Empty, SqlServerVersion.v2012);
+                    return SqlServerTools.GetDataProvider(SqlServerVersion.v2012);
                 case CaravanDataSourceKind.SqlServerCe:
-                    return new SqlCeDataProvider();
+                    return SqlCeTools.GetDataProvider();
                 default:
                     // Any kind without a case here fails while the connection is being
                     // constructed, so no connection object is ever returned for it.
